@@ -129,7 +129,6 @@ namespace TownLife
                 // 2 units east.
                 var target = best.Feet +
                     (pig.transform.position - best.Feet).normalized * 2f;
-                // The second argument is true only beyond 8 units.
                 pig.GoTo(target, bestDist > 8f);
             }
             else
